@@ -1,0 +1,111 @@
+using UnityEngine;
+
+/// <summary>
+/// Drives a traffic car along wayPoints with a CharacterController. It stops when one of three
+/// forward rays finds a car, a passenger or the player.
+/// </summary>
+public class Traffic : MonoBehaviour
+{
+    public Transform[] wayPoints;
+    private Transform destination;
+    private int index;
+    public int speed = 10;
+    public int gravity = 10;
+    private RaycastHit hit;
+    private CharacterController cc;
+    private Vector3 des;
+    private bool canIMove;
+    public Transform raycastTransform1;
+    public Transform raycastTransform2;
+    public Transform raycastTransform3;
+    public RotateTyre[] tyres;
+
+
+	void Start ()
+    {
+        index = 0;
+        canIMove = true;
+        cc = gameObject.GetComponent<CharacterController>();
+        // wayPoints must not be empty.
+        destination = wayPoints[index];
+	}
+	
+	
+	void Update ()
+    {
+        // Rays are tried in order, and the first one that hits anything decides; a hit on an
+        // object with none of these tags leaves canIMove as it was.
+        if (Physics.Raycast(raycastTransform1.position + new Vector3(0, 0, 0), raycastTransform1.forward, out hit, 2.5f))
+        {
+            if (hit.transform.tag == "Traffic" || hit.transform.tag == "Passenger" || hit.transform.root.tag == "Player")
+            {
+                canIMove = false;
+                OffTyres(false);
+            }
+        }
+
+        else if (Physics.Raycast(raycastTransform2.position + new Vector3(0, 0, 0), raycastTransform2.forward, out hit, 2.5f))
+        {
+            if (hit.transform.tag == "Traffic" || hit.transform.tag == "Passenger" || hit.transform.root.tag == "Player")
+            {
+                canIMove = false;
+                OffTyres(false);
+            }
+        }
+
+        else if (Physics.Raycast(raycastTransform3.position + new Vector3(0, 0, 0), raycastTransform3.forward, out hit, 2.5f))
+        {
+            if (hit.transform.tag == "Traffic" || hit.transform.tag == "Passenger" || hit.transform.root.tag == "Player")
+            {
+                canIMove = false;
+                OffTyres(false);
+            }
+        }
+
+        else
+        {
+            canIMove = true;
+            OffTyres(true);
+        }
+
+        if(canIMove)
+        Move(destination);
+        // Within 2 units the next waypoint is chosen. With 4 points, arriving at the last raises
+        // index to 4 and keeps that destination; the next check resets index to 0, so the route
+        // loops.
+        if (Vector3.Distance(transform.position, destination.position) < 2)
+        {
+            if (index < wayPoints.Length)
+            {
+                index++; 
+            }
+            else
+            {
+                index = 0;
+            }
+            if (index < wayPoints.Length)
+            {
+                destination = wayPoints[index];
+            }
+        }
+	}
+
+    void Move(Transform t)
+    {
+        des = t.position - transform.position;
+        transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.LookRotation(t.position - transform.position), Time.deltaTime * 5);
+        des = des.normalized;
+        // Gravity is taken off the normalised direction, so the car is pulled down while speed 10
+        // moves it about 10 units per second.
+        des.y -= gravity * Time.deltaTime;
+        cc.Move(des * Time.deltaTime * speed);
+    }
+
+    void OffTyres(bool val)
+    {
+        foreach (RotateTyre r in tyres)
+        {
+            r.enabled = val;
+        }
+    }
+}
