@@ -65,10 +65,6 @@ public class GamePlayButtons : MonoBehaviour
             SoundSlow.GetComponent<Button>().interactable = true;
             SoundOff.GetComponent<Button>().interactable = false;
         }
-        AudioListener.volume = 0.5f;
-        SoundFull.GetComponent<Button>().interactable = true;
-        SoundSlow.GetComponent<Button>().interactable = false;
-        SoundOff.GetComponent<Button>().interactable = true;
     }
 
     void Update()

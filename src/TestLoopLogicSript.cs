@@ -43,7 +43,7 @@ public class TestLoopLogicSript : MonoBehaviour
         GetComponent<TestLoopLogicSript>().enabled = false;
         GameObject.Find("SuccessSound").GetComponent<AudioSource>().Play();
         yield return new WaitForSeconds(2);
-        GameObject.Find("Canvas").GetComponent<GameStates>().LevelComplete();
+        GameObject.Find("RCCCanvas").GetComponent<GameStates>().LevelComplete();
     }
     IEnumerator OnTriggerEnter(Collider trig)
     {
