@@ -57,7 +57,13 @@ public static class Game
                 break;
             case "move":
                 string[] p = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-                GameObject.Find(p[0]).transform.position = V(float.Parse(p[1], CultureInfo.InvariantCulture),
+                GameObject moved = GameObject.Find(p[0]);
+                if (moved == null)
+                {
+                    Console.WriteLine("No active object " + p[0]);
+                    break;
+                }
+                moved.transform.position = V(float.Parse(p[1], CultureInfo.InvariantCulture),
                     float.Parse(p[2], CultureInfo.InvariantCulture), float.Parse(p[3], CultureInfo.InvariantCulture));
                 Engine.Frame(Step);
                 break;
