@@ -302,7 +302,7 @@ namespace UnityEngine
     // Not part of Unity: the loop that the engine runs, with the build's scenes in their order.
     public static class Engine
     {
-        public class Routine
+        internal class Routine
         {
             public MonoBehaviour owner;
             public IEnumerator body;
