@@ -91,7 +91,7 @@ public class GamePlayButtons : MonoBehaviour
     {
         Time.timeScale = 1;
         PausePanel.SetActive(false);
-        AudioListener.volume = 1;
+        AudioListener.volume = GameManager.Instance.sounds == 3 ? 0f : GameManager.Instance.sounds == 2 ? 0.5f : 1f;
     }
 
     public void NextBtn()

@@ -12,18 +12,19 @@ public class LevelsSceneScripts : MonoBehaviour
 
     void Start()
     {
-        if (GameManager.Instance.sounds == 0)
+        if (GameManager.Instance.sounds == 3)
             AudioListener.volume = 0;
         if (GameManager.Instance.sounds == 1)
             AudioListener.volume = 1;
         // Resets time scale because the pause and end panels leave it at 0 when the game moves
         // here.
         Time.timeScale = 1;
-        AudioListener.volume = 1;
+        if (GameManager.Instance.sounds == 2)
+            AudioListener.volume = 0.5f;
         int opl = PlayerPrefs.GetInt("opl");
-        // Opens levels[0] to levels[opl]; PlayerPrefs returns 0 when opl is unset, so the first
-        // level is always open.
-        for (int i = 0; i <= opl; i++)
+        // Opens levels[0] to levels[opl], at most to the last; PlayerPrefs returns 0 when opl is
+        // unset, so the first level is always open.
+        for (int i = 0; i <= opl && i < levels.Length; i++)
         {
             levels[i].GetComponent<Button>().interactable = true;
             levels[i].transform.FindChild("Lock").GetComponent<Image>().enabled = false;

@@ -33,9 +33,10 @@ public class Traffic : MonoBehaviour
 	
 	void Update ()
     {
-        // Rays are tried in order, and the first one that hits anything decides; a hit on an
-        // object with none of these tags leaves canIMove as it was.
-        if (Physics.Raycast(raycastTransform1.position + new Vector3(0, 0, 0), raycastTransform1.forward, out hit, 2.5f))
+        // Rays are tried in order, and the first one that hits a car, a passenger or the player
+        // stops the car; when none does, it moves on.
+        if (Physics.Raycast(raycastTransform1.position + new Vector3(0, 0, 0), raycastTransform1.forward, out hit, 2.5f)
+            && (hit.transform.tag == "Traffic" || hit.transform.tag == "Passenger" || hit.transform.root.tag == "Player"))
         {
             if (hit.transform.tag == "Traffic" || hit.transform.tag == "Passenger" || hit.transform.root.tag == "Player")
             {
@@ -44,7 +45,8 @@ public class Traffic : MonoBehaviour
             }
         }
 
-        else if (Physics.Raycast(raycastTransform2.position + new Vector3(0, 0, 0), raycastTransform2.forward, out hit, 2.5f))
+        else if (Physics.Raycast(raycastTransform2.position + new Vector3(0, 0, 0), raycastTransform2.forward, out hit, 2.5f)
+            && (hit.transform.tag == "Traffic" || hit.transform.tag == "Passenger" || hit.transform.root.tag == "Player"))
         {
             if (hit.transform.tag == "Traffic" || hit.transform.tag == "Passenger" || hit.transform.root.tag == "Player")
             {
@@ -53,7 +55,8 @@ public class Traffic : MonoBehaviour
             }
         }
 
-        else if (Physics.Raycast(raycastTransform3.position + new Vector3(0, 0, 0), raycastTransform3.forward, out hit, 2.5f))
+        else if (Physics.Raycast(raycastTransform3.position + new Vector3(0, 0, 0), raycastTransform3.forward, out hit, 2.5f)
+            && (hit.transform.tag == "Traffic" || hit.transform.tag == "Passenger" || hit.transform.root.tag == "Player"))
         {
             if (hit.transform.tag == "Traffic" || hit.transform.tag == "Passenger" || hit.transform.root.tag == "Player")
             {

@@ -55,6 +55,8 @@ public class LevelTests : GameTest
         Assert.Equal(1, AudioListener.volume);
         Assert.Contains("AdMob", Run("click Pause", "click Resume"));
         Assert.DoesNotContain("Ad", Run("click Pause"));
+        Run("click Resume", "click Sounds", "click SoundSlow", "click BackSounds", "click Pause", "click Resume");
+        Assert.Equal(0.5f, AudioListener.volume);
     }
 
     [Fact]

@@ -91,5 +91,10 @@ public class MenuTests : GameTest
         Assert.Equal("MainMenu", Scene);
         PlayerPrefs.SetInt("ShowAds", 0);
         Assert.Contains("Unity Ads", Run("click Play", "wait 0.02", "click Back"));
+        GameManager.Instance.sounds = 3;
+        PlayerPrefs.SetInt("opl", 10);
+        Run("wait 0.02", "click Play", "wait 0.02");
+        Assert.Equal(0, AudioListener.volume);
+        Assert.True(Clickable("Level10"));
     }
 }
