@@ -35,34 +35,25 @@ public class Traffic : MonoBehaviour
     {
         // Rays are tried in order, and the first one that hits a car, a passenger or the player
         // stops the car; when none does, it moves on.
-        if (Physics.Raycast(raycastTransform1.position + new Vector3(0, 0, 0), raycastTransform1.forward, out hit, 2.5f)
+        if (Physics.Raycast(raycastTransform1.position, raycastTransform1.forward, out hit, 2.5f)
             && (hit.transform.tag == "Traffic" || hit.transform.tag == "Passenger" || hit.transform.root.tag == "Player"))
         {
-            if (hit.transform.tag == "Traffic" || hit.transform.tag == "Passenger" || hit.transform.root.tag == "Player")
-            {
-                canIMove = false;
-                OffTyres(false);
-            }
+            canIMove = false;
+            OffTyres(false);
         }
 
-        else if (Physics.Raycast(raycastTransform2.position + new Vector3(0, 0, 0), raycastTransform2.forward, out hit, 2.5f)
+        else if (Physics.Raycast(raycastTransform2.position, raycastTransform2.forward, out hit, 2.5f)
             && (hit.transform.tag == "Traffic" || hit.transform.tag == "Passenger" || hit.transform.root.tag == "Player"))
         {
-            if (hit.transform.tag == "Traffic" || hit.transform.tag == "Passenger" || hit.transform.root.tag == "Player")
-            {
-                canIMove = false;
-                OffTyres(false);
-            }
+            canIMove = false;
+            OffTyres(false);
         }
 
-        else if (Physics.Raycast(raycastTransform3.position + new Vector3(0, 0, 0), raycastTransform3.forward, out hit, 2.5f)
+        else if (Physics.Raycast(raycastTransform3.position, raycastTransform3.forward, out hit, 2.5f)
             && (hit.transform.tag == "Traffic" || hit.transform.tag == "Passenger" || hit.transform.root.tag == "Player"))
         {
-            if (hit.transform.tag == "Traffic" || hit.transform.tag == "Passenger" || hit.transform.root.tag == "Player")
-            {
-                canIMove = false;
-                OffTyres(false);
-            }
+            canIMove = false;
+            OffTyres(false);
         }
 
         else
