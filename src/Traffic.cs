@@ -13,7 +13,7 @@ public class Traffic : MonoBehaviour
     public int gravity = 10;
     private RaycastHit hit;
     private CharacterController cc;
-    private Vector3 des;
+    private Vector3 direction;
     private bool canIMove;
     public Transform raycastTransform1;
     public Transform raycastTransform2;
@@ -39,27 +39,27 @@ public class Traffic : MonoBehaviour
             && (hit.transform.tag == "Traffic" || hit.transform.tag == "Passenger" || hit.transform.root.tag == "Player"))
         {
             canIMove = false;
-            OffTyres(false);
+            SpinTyres(false);
         }
 
         else if (Physics.Raycast(raycastTransform2.position, raycastTransform2.forward, out hit, 2.5f)
             && (hit.transform.tag == "Traffic" || hit.transform.tag == "Passenger" || hit.transform.root.tag == "Player"))
         {
             canIMove = false;
-            OffTyres(false);
+            SpinTyres(false);
         }
 
         else if (Physics.Raycast(raycastTransform3.position, raycastTransform3.forward, out hit, 2.5f)
             && (hit.transform.tag == "Traffic" || hit.transform.tag == "Passenger" || hit.transform.root.tag == "Player"))
         {
             canIMove = false;
-            OffTyres(false);
+            SpinTyres(false);
         }
 
         else
         {
             canIMove = true;
-            OffTyres(true);
+            SpinTyres(true);
         }
 
         if(canIMove)
@@ -86,20 +86,20 @@ public class Traffic : MonoBehaviour
 
     void Move(Transform t)
     {
-        des = t.position - transform.position;
+        direction = t.position - transform.position;
         transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.LookRotation(t.position - transform.position), Time.deltaTime * 5);
-        des = des.normalized;
+        direction = direction.normalized;
         // Gravity is taken off the normalised direction, so the car is pulled down while speed 10
         // moves it about 10 units per second.
-        des.y -= gravity * Time.deltaTime;
-        cc.Move(des * Time.deltaTime * speed);
+        direction.y -= gravity * Time.deltaTime;
+        cc.Move(direction * Time.deltaTime * speed);
     }
 
-    void OffTyres(bool val)
+    void SpinTyres(bool spin)
     {
         foreach (RotateTyre r in tyres)
         {
-            r.enabled = val;
+            r.enabled = spin;
         }
     }
 }
