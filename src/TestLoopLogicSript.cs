@@ -20,11 +20,11 @@ public class TestLoopLogicSript : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // wiattoend disables this component before it yields, so this branch starts the coroutine
+        // waittoend disables this component before it yields, so this branch starts the coroutine
         // only once.
         if(index >= Destinations.Length)
         {
-            StartCoroutine(wiattoend());
+            StartCoroutine(waittoend());
         }
 
         if (Input.GetKeyDown(KeyCode.L))
@@ -37,10 +37,10 @@ public class TestLoopLogicSript : MonoBehaviour
             print(index);
         }
     }
-    IEnumerator wiattoend()
+    IEnumerator waittoend()
     {
         Debug.Log("Level COmplete");
-        GetComponent<TestLoopLogicSript>().enabled = false;
+        enabled = false;
         GameObject.Find("SuccessSound").GetComponent<AudioSource>().Play();
         yield return new WaitForSeconds(2);
         GameObject.Find("RCCCanvas").GetComponent<GameStates>().LevelComplete();
