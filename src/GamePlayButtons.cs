@@ -47,23 +47,23 @@ public class GamePlayButtons : MonoBehaviour
         if (GameManager.Instance.sounds == 1)
         {
             AudioListener.volume = 1f;
-            SoundFull.GetComponent<Button>().interactable = false;
-            SoundSlow.GetComponent<Button>().interactable = true;
-            SoundOff.GetComponent<Button>().interactable = true;
+            SoundFull.interactable = false;
+            SoundSlow.interactable = true;
+            SoundOff.interactable = true;
         }
         if (GameManager.Instance.sounds == 2)
         {
             AudioListener.volume = 0.5f;
-            SoundFull.GetComponent<Button>().interactable = true;
-            SoundSlow.GetComponent<Button>().interactable = false;
-            SoundOff.GetComponent<Button>().interactable = true;
+            SoundFull.interactable = true;
+            SoundSlow.interactable = false;
+            SoundOff.interactable = true;
         }
         if (GameManager.Instance.sounds == 3)
         {
             AudioListener.volume = 0f;
-            SoundFull.GetComponent<Button>().interactable = true;
-            SoundSlow.GetComponent<Button>().interactable = true;
-            SoundOff.GetComponent<Button>().interactable = false;
+            SoundFull.interactable = true;
+            SoundSlow.interactable = true;
+            SoundOff.interactable = false;
         }
     }
 
@@ -159,9 +159,9 @@ public class GamePlayButtons : MonoBehaviour
     public void SoundFullBtn()
     {
         AudioListener.volume = 1f;
-        SoundFull.GetComponent<Button>().interactable = false;
-        SoundSlow.GetComponent<Button>().interactable = true;
-        SoundOff.GetComponent<Button>().interactable = true;
+        SoundFull.interactable = false;
+        SoundSlow.interactable = true;
+        SoundOff.interactable = true;
         GameManager.Instance.sounds = 1;
         // The click sound plays after the volume change, so it is heard at the new level.
         GameObject.Find("Sound").GetComponent<AudioSource>().Play();
@@ -170,9 +170,9 @@ public class GamePlayButtons : MonoBehaviour
     public void SoundSlowBtn()
     {
         AudioListener.volume = 0.5f;
-        SoundFull.GetComponent<Button>().interactable = true;
-        SoundSlow.GetComponent<Button>().interactable = false;
-        SoundOff.GetComponent<Button>().interactable = true;
+        SoundFull.interactable = true;
+        SoundSlow.interactable = false;
+        SoundOff.interactable = true;
         GameManager.Instance.sounds = 2;
         GameObject.Find("Sound").GetComponent<AudioSource>().Play();
     }
@@ -180,9 +180,9 @@ public class GamePlayButtons : MonoBehaviour
     public void SoundOffBtn()
     {
         AudioListener.volume = 0f;
-        SoundFull.GetComponent<Button>().interactable = true;
-        SoundSlow.GetComponent<Button>().interactable = true;
-        SoundOff.GetComponent<Button>().interactable = false;
+        SoundFull.interactable = true;
+        SoundSlow.interactable = true;
+        SoundOff.interactable = false;
         GameManager.Instance.sounds = 3;
         GameObject.Find("Sound").GetComponent<AudioSource>().Play();
     }
