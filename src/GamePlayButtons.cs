@@ -17,7 +17,6 @@ public class GamePlayButtons : MonoBehaviour
     public GameObject Loading;
     public GameObject PausePanel;
     public GameObject PopUp;
-    private int state;
     public Button SoundFull;
     public Button SoundSlow;
     public Button SoundOff;
