@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.Advertisements;
 
 /// <summary>
 /// Ten-level version of the level-select screen; LevelN loads build index N.
@@ -95,11 +96,9 @@ public class LevelsSceneScripts : MonoBehaviour
     public void Back()
     {
         Application.LoadLevel("MainMenu");
-        // The inner if is the body of this one: an ad is shown only when ShowAds is below 1 (an
-        // unset key reads 0) and an ad is ready.
-        if(PlayerPrefs.GetInt("ShowAds") < 1)
-        if (UnityEngine.Advertisements.Advertisement.IsReady())
-            UnityEngine.Advertisements.Advertisement.Show();
+        // An ad is shown only when ShowAds is below 1 (an unset key reads 0) and an ad is ready.
+        if (PlayerPrefs.GetInt("ShowAds") < 1 && Advertisement.IsReady())
+            Advertisement.Show();
         Loading.SetActive(true);
     }
 }
