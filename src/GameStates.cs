@@ -5,7 +5,7 @@ public class GameStates : MonoBehaviour
 {
     public GameObject LevelCompPanel;
     public GameObject LevelFailPanel;
-    private int counter1;
+    private int completions;
 
     void Start()
     {
@@ -39,7 +39,7 @@ public class GameStates : MonoBehaviour
         LevelCompPanel.SetActive(true);
         AudioListener.volume = 0;
 
-        if (counter1 == 0)
+        if (completions == 0)
         {
             // opl holds the highest build index completed and is only ever raised; Level20 never
             // writes it.
@@ -47,7 +47,7 @@ public class GameStates : MonoBehaviour
             {
                 PlayerPrefs.SetInt("opl", Application.loadedLevel);
             }
-            counter1 = 1;
+            completions = 1;
         }
     }
 }
