@@ -172,28 +172,28 @@ namespace UnityEngine
 
     public class Transform : Component
     {
-        Transform up;
+        Transform parentTransform;
         internal List<Transform> children = new List<Transform>();
         public Vector3 localPosition;
         public Quaternion localRotation = Quaternion.identity;
 
         public Transform parent
         {
-            get => up;
-            set { up?.children.Remove(this); up = value; value?.children.Add(this); }
+            get => parentTransform;
+            set { parentTransform?.children.Remove(this); parentTransform = value; value?.children.Add(this); }
         }
         public Vector3 position
         {
-            get => up == null ? localPosition : up.position + up.rotation * localPosition;
-            set => localPosition = up == null ? value : up.rotation.inverse * (value - up.position);
+            get => parentTransform == null ? localPosition : parentTransform.position + parentTransform.rotation * localPosition;
+            set => localPosition = parentTransform == null ? value : parentTransform.rotation.inverse * (value - parentTransform.position);
         }
         public Quaternion rotation
         {
-            get => up == null ? localRotation : up.rotation * localRotation;
-            set => localRotation = up == null ? value : up.rotation.inverse * value;
+            get => parentTransform == null ? localRotation : parentTransform.rotation * localRotation;
+            set => localRotation = parentTransform == null ? value : parentTransform.rotation.inverse * value;
         }
         public Vector3 forward => rotation * new Vector3(0, 0, 1);
-        public Transform root => up == null ? this : up.root;
+        public Transform root => parentTransform == null ? this : parentTransform.root;
         public Transform FindChild(string name) => children.Find(c => c.name == name);
         public void Rotate(float x, float y, float z) => localRotation = localRotation * Quaternion.Euler(x, y, z);
     }
